@@ -7,7 +7,7 @@ namespace Classes {
 
         private string modeName {
             get {
-                if (mode == GameController.GameModes.Sequience) return "Sequence";
+                if (mode == GameController.GameModes.Sequence) return "Sequence";
                 else return "influence";
             }
         }
@@ -38,7 +38,7 @@ namespace Classes {
 
         private string modeName {
             get {
-                if (mode == GameController.GameModes.Sequience) return "Sequence";
+                if (mode == GameController.GameModes.Sequence) return "Sequence";
                 else return "Influence";
             }
         }

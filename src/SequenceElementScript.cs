@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SequenceElementScript : MonoBehaviour
+{
+    public int id;
+}
