@@ -52,12 +52,12 @@ public class GameTest
         place.OnDrop(new PointerEventData { pointerDrag = element.gameObject });
     }
 
-    protected static void SolveSequence()
+    protected static void SolveSequence(string wait = "wait 2.1")
     {
         Transform level = InGameController.Instance.currentLevel.transform;
         foreach (SequenceContainer target in level.Find("TargetPlaces").GetComponentsInChildren<SequenceContainer>())
             Drop(level.GetComponentsInChildren<SequenceElementScript>().First(e => e.id == target.neededId), target);
-        Run("wait 2.1");
+        Run(wait);
     }
 
     protected static string LevelLine(string file, int index)

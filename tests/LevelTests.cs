@@ -20,7 +20,11 @@ public class LevelTests : GameTest
         Assert.DoesNotContain("[sound] LevelFinish", output.ToString());
         for (int i = 0; i < roots.Length; i++)
             Drop(elements[i], roots[i]);
-        SolveSequence();
+        SolveSequence("wait 0");
+        Transform placed = elements[0].transform.parent;
+        Drop(elements[0], roots[0]);
+        Assert.Equal(placed, elements[0].transform.parent);
+        Run("wait 2.1");
         Assert.Contains("[sound] LevelFinish", output.ToString());
         Assert.Equal(1, PlayerPrefs.GetInt("isPassed0/World 1/1"));
         Assert.Equal(1, PlayerPrefs.GetInt("isOpen0/World 1/2"));
