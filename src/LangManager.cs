@@ -11,7 +11,6 @@ public class LangManager : MonoBehaviour
     public static LangManager Instance;
     public static LangStrings currentLangStrings;
 
-    [XmlRoot("Languages")]
     public class Languages
     {
         [XmlElement(ElementName = "LangStrings", Type = typeof(LangStrings))]
