@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using System;
+using System.Globalization;
 using DI.Ads.AdMob;
 
 /// <summary>
@@ -130,8 +131,7 @@ public class GameController : MonoBehaviour
     {
         UIElements[2].SetActive(true);
         UIElements[2].transform.GetChild(0).Find("Question").GetComponent<Text>().text = level.Question;
-        // The shown price is always 1, whatever level.price is.
-        UIElements[2].transform.GetChild(0).Find("Price").GetComponent<Text>().text = "¢" + 1;
+        UIElements[2].transform.GetChild(0).Find("Price").GetComponent<Text>().text = "¢" + level.price;
         // The dialog is shared, so old listeners are removed first. Otherwise a stale unlock
         // target would also fire.
         UIElements[2].transform.GetChild(0).Find("Y").GetComponent<Button>().onClick.RemoveAllListeners();
@@ -163,8 +163,7 @@ public class GameController : MonoBehaviour
     {
         UIElements[2].SetActive(true);
         UIElements[2].transform.GetChild(0).Find("Question").GetComponent<Text>().text = world.Question;
-        // The shown price is always 10, whatever world.price is.
-        UIElements[2].transform.GetChild(0).Find("Price").GetComponent<Text>().text = "¢" + 10;
+        UIElements[2].transform.GetChild(0).Find("Price").GetComponent<Text>().text = "¢" + world.price;
         UIElements[2].transform.GetChild(0).Find("N").GetChild(0).GetComponent<Text>().text = LangManager.currentLangStrings.No;
         UIElements[2].transform.GetChild(0).Find("Y").GetChild(0).GetComponent<Text>().text = LangManager.currentLangStrings.Yes;
         UIElements[2].transform.GetChild(0).Find("Y").GetComponent<Button>().onClick.RemoveAllListeners();
@@ -206,7 +205,7 @@ public class GameController : MonoBehaviour
             UIElements[7].SetActive(true);
             UIElements[19].SetActive(true);
         }
-        else if (Convert.ToDateTime(PlayerPrefs.GetString("DailyRewardTime")) < DateTime.Now.AddDays(-1))
+        else if (Convert.ToDateTime(PlayerPrefs.GetString("DailyRewardTime"), CultureInfo.InvariantCulture) < DateTime.Now.AddDays(-1))
         {
             UIElements[5].GetComponent<TimerScript>().SetupTimer(DateTime.Now);
             PlayerPrefs.SetInt("DailyRewardCurrentDay", 0);
@@ -217,8 +216,8 @@ public class GameController : MonoBehaviour
         {
             // Otherwise the timer counts to the saved time, and the reward shows once that time is
             // reached.
-            UIElements[5].GetComponent<TimerScript>().SetupTimer(Convert.ToDateTime(PlayerPrefs.GetString("DailyRewardTime")));
-            if (Convert.ToDateTime(PlayerPrefs.GetString("DailyRewardTime")) <= DateTime.Now)
+            UIElements[5].GetComponent<TimerScript>().SetupTimer(Convert.ToDateTime(PlayerPrefs.GetString("DailyRewardTime"), CultureInfo.InvariantCulture));
+            if (Convert.ToDateTime(PlayerPrefs.GetString("DailyRewardTime"), CultureInfo.InvariantCulture) <= DateTime.Now)
             {
                 UIElements[7].SetActive(true);
                 UIElements[19].SetActive(true);
@@ -257,9 +256,9 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("DailyRewardCurrentDay", crd == Instance.dailyRewardCoins.Length - 1 ? 0 : crd + 1);
         PlayerPrefs.SetInt("DailyRewardAmount", Instance.dailyRewardCoins[PlayerPrefs.GetInt("DailyRewardCurrentDay")]);
 
-        // This is stored with the current culture's DateTime.ToString. CheckDailyReward parses it
-        // back with Convert.ToDateTime in the same culture.
-        PlayerPrefs.SetString("DailyRewardTime", DateTime.Now.AddDays(1).ToString());
+        // This is stored in the invariant culture, as CheckDailyReward parses it back, so a change
+        // of the device's culture keeps it readable.
+        PlayerPrefs.SetString("DailyRewardTime", DateTime.Now.AddDays(1).ToString(CultureInfo.InvariantCulture));
         // This refreshes the panels and the day amount from the updated prefs.
         Instance.CheckDailyReward();
 

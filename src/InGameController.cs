@@ -269,8 +269,8 @@ public class InGameController : MonoBehaviour
 
     public void SetShowHintText()
     {
-        // The shown hint cost grows by 5 per hint. For example, after 2 hints it shows 15.
-        UIElements[0].GetComponent<Text>().text = string.Format(LangManager.currentLangStrings.ShowHintForCoins, hintsShown * 5 + 5);
+        // The shown hint cost is what Hint charges.
+        UIElements[0].GetComponent<Text>().text = string.Format(LangManager.currentLangStrings.ShowHintForCoins, 1);
     }
 
     void ChangeLanguage()

@@ -60,7 +60,7 @@ public class LevelTests : GameTest
         Assert.Equal("2", Text("HintCoins"));
         Assert.Equal(first.neededId, first.nestedElement.GetComponent<SequenceElementScript>().id);
         Assert.Equal("RootPlaces", wrong.transform.parent.parent.gameObject.name);
-        Assert.Equal("Hint for ¢10", Text("Hint/Text"));
+        Assert.Equal("Hint for ¢1", Text("Hint/Text"));
         GameController.coins = 0;
         Run("click Hint");
         Assert.True(Shown("VideoOffer"));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -28,9 +29,11 @@ public class MenuTests : GameTest
         Assert.False(Shown("DailyPanel") || Shown("Daily/Badge"));
         Assert.Equal("24:00:00", Text("Daily/Timer"));
         Assert.Equal(10, PlayerPrefs.GetInt("DailyRewardAmount"));
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Program.Start();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Assert.False(Shown("DailyPanel"));
-        PlayerPrefs.SetString("DailyRewardTime", DateTime.Now.AddDays(-2).ToString());
+        PlayerPrefs.SetString("DailyRewardTime", DateTime.Now.AddDays(-2).ToString(CultureInfo.InvariantCulture));
         Program.Start();
         Assert.Equal("¢5", Text("DailyPanel/Amount"));
     }
