@@ -256,8 +256,8 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("DailyRewardCurrentDay", crd == Instance.dailyRewardCoins.Length - 1 ? 0 : crd + 1);
         PlayerPrefs.SetInt("DailyRewardAmount", Instance.dailyRewardCoins[PlayerPrefs.GetInt("DailyRewardCurrentDay")]);
 
-        // This is stored in the invariant culture, as CheckDailyReward parses it back, so a change
-        // of the device's culture keeps it readable.
+        // This is stored in the invariant culture, which CheckDailyReward also parses it with, so a
+        // change of the device's culture keeps it readable.
         PlayerPrefs.SetString("DailyRewardTime", DateTime.Now.AddDays(1).ToString(CultureInfo.InvariantCulture));
         // This refreshes the panels and the day amount from the updated prefs.
         Instance.CheckDailyReward();
