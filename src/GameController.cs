@@ -243,8 +243,6 @@ public class GameController : MonoBehaviour
     /// </summary>
     public static void DailyCollect()
     {
-        double timer_seconds = ((DateTime.Now.AddDays(1) - DateTime.Now)).TotalSeconds;
-
         Instance.UIElements[7].SetActive(false);
         Instance.UIElements[19].SetActive(false);
 
@@ -297,9 +295,8 @@ public class GameController : MonoBehaviour
     }
     public void ChangeLanguage()
     {
-        string hs = "Google Play Games";
         UIElements[9].GetComponent<Text>().text = LangManager.currentLangStrings.TapToPlay;
-        UIElements[10].GetComponent<Text>().text = hs;
+        UIElements[10].GetComponent<Text>().text = "Google Play Games";
 
         UIElements[12].GetComponent<Text>().text = string.Format(LangManager.currentLangStrings.WatchVideo, coinsForRewarded);
         UIElements[13].GetComponent<Text>().text = string.Format(LangManager.currentLangStrings.BuyCoins, buyAmount, buyPrice);
@@ -365,7 +362,6 @@ public class GameController : MonoBehaviour
 
     public void AddNewHighScore()
     {
-        int t = UnityEngine.Random.Range(2, 50);
         _adsManager.PostScoreOnLeaderBoard(105);
     }
 

@@ -70,7 +70,6 @@ public class GameItem : MonoBehaviour
         WWW www = new WWW(imgUrl);
 
         yield return www;
-        RectTransform rect = img.GetComponent<RectTransform>();
         var sprite = Sprite.Create(
             www.texture,
             new Rect(0, 0, www.texture.width, www.texture.height),

@@ -33,7 +33,7 @@ public class InfluenceElement : MonoBehaviour
 
             // Each flip sends a shadow toward the sibling. The shadow is tinted when the sibling
             // turns on.
-            GameObject shadow = (GameObject)Instantiate(shadowPrefab, transform.root, false);
+            GameObject shadow = Instantiate(shadowPrefab, transform.root, false);
             shadow.transform.position = transform.position;
             shadow.transform.SetAsFirstSibling();
             shadow.GetComponent<ShadowScript>().target = transform.parent.GetChild(i).position;

@@ -291,10 +291,6 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-    }
-
     public class Behaviour : Component
     {
         public bool enabled = true;
@@ -737,16 +733,6 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             Console.WriteLine("[browser] " + url);
-        }
-    }
-
-    public static class Random
-    {
-        static System.Random random = new System.Random();
-
-        public static int Range(int min, int max)
-        {
-            return random.Next(min, max);
         }
     }
 
