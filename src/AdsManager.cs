@@ -125,7 +125,7 @@ public class AdsManager : MonoBehaviour {
     private void OnEnable()
     {
         Tapdaq.TDCallbacks.AdAvailable += OnAdAvailable;
-        Tapdaq.TDCallbacks.AdClosed += OnAdAdClosed;
+        Tapdaq.TDCallbacks.AdClosed += OnAdClosed;
 
 		Tapdaq.TDCallbacks.TapdaqConfigLoaded += OnTapdaqConfigLoaded;
         Tapdaq.TDCallbacks.RewardVideoValidated += OnRewardVideoValidated;
@@ -134,7 +134,7 @@ public class AdsManager : MonoBehaviour {
     private void OnDisable()
     {
         Tapdaq.TDCallbacks.AdAvailable -= OnAdAvailable;
-        Tapdaq.TDCallbacks.AdClosed -= OnAdAdClosed;
+        Tapdaq.TDCallbacks.AdClosed -= OnAdClosed;
 
 		Tapdaq.TDCallbacks.TapdaqConfigLoaded -= OnTapdaqConfigLoaded;
         Tapdaq.TDCallbacks.RewardVideoValidated -= OnRewardVideoValidated;
@@ -143,7 +143,7 @@ public class AdsManager : MonoBehaviour {
     {
     }
 
-    private void OnAdAdClosed(Tapdaq.TDAdEvent e)
+    private void OnAdClosed(Tapdaq.TDAdEvent e)
     {
     }
 

@@ -246,12 +246,12 @@ public class GameController : MonoBehaviour
         Instance.UIElements[7].SetActive(false);
         Instance.UIElements[19].SetActive(false);
 
-        int crd = PlayerPrefs.GetInt("DailyRewardCurrentDay", 0);
-        int amnt = PlayerPrefs.GetInt("DailyRewardAmount", 5);
-        coins += amnt;
+        int currentDay = PlayerPrefs.GetInt("DailyRewardCurrentDay", 0);
+        int amount = PlayerPrefs.GetInt("DailyRewardAmount", 5);
+        coins += amount;
 
         Instance.UIElements[5].GetComponent<TimerScript>().SetupTimer(DateTime.Now.AddDays(1));
-        PlayerPrefs.SetInt("DailyRewardCurrentDay", crd == Instance.dailyRewardCoins.Length - 1 ? 0 : crd + 1);
+        PlayerPrefs.SetInt("DailyRewardCurrentDay", currentDay == Instance.dailyRewardCoins.Length - 1 ? 0 : currentDay + 1);
         PlayerPrefs.SetInt("DailyRewardAmount", Instance.dailyRewardCoins[PlayerPrefs.GetInt("DailyRewardCurrentDay")]);
 
         // This is stored in the invariant culture, which CheckDailyReward also parses it with, so a
@@ -280,8 +280,8 @@ public class GameController : MonoBehaviour
     {
         // The true argument includes inactive worlds. Each one gets its unlocks applied and is
         // then hidden.
-        LevelsContainerScript[] wolds = UIElements[0].transform.GetComponentsInChildren<LevelsContainerScript>(true);
-        foreach (LevelsContainerScript world in wolds)
+        LevelsContainerScript[] worlds = UIElements[0].transform.GetComponentsInChildren<LevelsContainerScript>(true);
+        foreach (LevelsContainerScript world in worlds)
         {
             world.SetUnlockedLevels();
             world.gameObject.SetActive(false);

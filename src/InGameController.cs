@@ -173,8 +173,8 @@ public class InGameController : MonoBehaviour
         {
             // Sequence is solved only when every target holds an element and each element's id
             // matches the slot's neededId.
-            var tmp = targetContainers.transform.GetComponentsInChildren<SequenceContainer>().Where(c => c.nestedElement == null).ToList();
-            if (tmp.Count() == 0)
+            var emptyTargets = targetContainers.transform.GetComponentsInChildren<SequenceContainer>().Where(c => c.nestedElement == null).ToList();
+            if (emptyTargets.Count() == 0)
             {
                 var cs = targetContainers.transform.GetComponentsInChildren<SequenceContainer>();
                 foreach (SequenceContainer c in cs)

@@ -26,9 +26,9 @@ public class InfluenceElement : MonoBehaviour
         {
             // If an index appears twice in siblings, that sibling is flipped twice and ends up
             // unchanged.
-            bool dupl = transform.parent.GetChild(i).GetComponent<InfluenceElement>().isOn;
-            transform.parent.GetChild(i).GetComponent<InfluenceElement>().isOn = !dupl;
-            transform.parent.GetChild(i).GetChild(0).GetChild(0).gameObject.SetActive(!dupl);
+            bool wasOn = transform.parent.GetChild(i).GetComponent<InfluenceElement>().isOn;
+            transform.parent.GetChild(i).GetComponent<InfluenceElement>().isOn = !wasOn;
+            transform.parent.GetChild(i).GetChild(0).GetChild(0).gameObject.SetActive(!wasOn);
 
 
             // Each flip sends a shadow toward the sibling. The shadow is tinted when the sibling
@@ -37,7 +37,7 @@ public class InfluenceElement : MonoBehaviour
             shadow.transform.position = transform.position;
             shadow.transform.SetAsFirstSibling();
             shadow.GetComponent<ShadowScript>().target = transform.parent.GetChild(i).position;
-            if (!dupl)
+            if (!wasOn)
                 shadow.GetComponent<UnityEngine.UI.Image>().color = new Color32(83, 0, 0, 105);
         }
         SoundEngine.PlaySound(SoundEngine.Sound.ElementPlaced);
