@@ -246,9 +246,9 @@ public class AdsManager : MonoBehaviour {
     }
 
     void OnRewardVideoValidated(Tapdaq.TDVideoReward videoReward) {
-        // Each validated view adds 10 coins. The confirmation popup appears only in scenes 0, 1
-        // and 2, and scenes 1 and 2 must contain an InGameController.
-        GameController.coins += 10;
+        // Each validated view adds coinsForRewarded coins. The confirmation popup appears only in
+        // scenes 0, 1 and 2, and scenes 1 and 2 must contain an InGameController.
+        GameController.coins += GameController.Instance.coinsForRewarded;
         if (SceneManager.GetActiveScene().buildIndex == 0)
         {
             GameController.Instance.ShowSuccessReward();
